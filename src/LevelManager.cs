@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component adds no behaviour.
+/// </summary>
+public class LevelManager : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	
+	void Update () {
+	
+	}
+}
