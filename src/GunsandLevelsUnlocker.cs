@@ -226,6 +226,12 @@ public class GunsandLevelsUnlocker : MonoBehaviour
         }
     }
 
+    public void EquipGun(int number)
+    {
+        StaticVariables._selectedGunNumber = number;
+        PlayerPrefs.SetInt("SelectedGunNumber", number);
+    }
+
     void Update()
     {
     }

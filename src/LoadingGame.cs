@@ -28,6 +28,8 @@ public class LoadingGame : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         FillAMount = 0;
+        // The game starts here, so this is where it learns the platform it runs on.
+        StaticVariables.forMobile = Application.isMobilePlatform;
         // Resets timeScale because the previous scene may have left it at 0, which would freeze
         // deltaTime and stall the bar.
         Time.timeScale = 1;
