@@ -263,9 +263,9 @@ public static class Scenes
             var hider = Character("Hider", 10, 60, model);
             hider.transform.parent = Go("Cover", null, 10, 0, 60).transform;
             hider._animationToPlay.hide = true;
-            var talker = Character("Talker", -10, 30, model);
+            var talker = Character("Talker", -8, 30, model);
             talker._animationToPlay.girlTalking = talker._characterWearing.girlHair = true;
-            Character("Listener", -12, 32, model)._animationToPlay.tellingSecret = true;
+            Character("Listener", -9, 27, model)._animationToPlay.tellingSecret = true;
             var psycho = Character("Psycho", 30, 80, model);
             psycho._animationToPlay.psycoRun = psycho.defaultWalk = true;
             psycho._endPoint = end.transform;

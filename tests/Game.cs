@@ -46,7 +46,7 @@ static class Game
     public static void WinLevelOne(int theme = 1, string save = "")
     {
         Play(1, theme, save: save);
-        Do("press START", "frames 1", "key F", "mouse -4.36 0", "frames 160", "key F", "frames 300");
+        Do("press START", "frames 1", "key F", "frames 1", "mouse -4.36 0", "frames 160", "key F", "frames 300");
     }
 
     public static void Do(params string[] commands)
