@@ -100,9 +100,11 @@ public class JobTests
         Game.Do("press LEVEL 4", "frames 60");
         Assert.Contains("LOCK 4 is over LEVEL 4", Game.Output);
         Assert.Equal("Menu", Application.loadedLevelName);
-        Game.Do("press LEVEL 3", "frames 60");
-        Assert.Equal("Theme1", Application.loadedLevelName);
-        Assert.Equal(3, StaticVariables._levelNumber);
+        Game.Do("press BACK", "frames 40", "press NEXT", "press T 2", "frames 60");
+        Assert.Contains("[LOCK 2]", Game.Screen());
+        Game.Do("press LEVEL 1", "frames 60");
+        Assert.Equal("Theme2", Application.loadedLevelName);
+        Assert.Equal(1, StaticVariables._levelNumber);
     }
 
     [Fact]
