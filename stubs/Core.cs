@@ -302,6 +302,7 @@ namespace UnityEngine
             building = true;
             try { scenes[name](); }
             finally { building = false; }
+            Physics.Step();
             foreach (var c in components.ToList()) Refresh(c);
         }
 
