@@ -23,7 +23,8 @@ namespace UnityEngine
     public static class Input
     {
         public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        public static bool mouseDown, mouseHeld, mouseUp;
+        public static bool mouseDown, mouseHeld;
+        static bool mouseUp;
         public static float mouseX, mouseY;
         public static Vector3 acceleration;
         public static Touch[] touches = new Touch[0];
@@ -36,10 +37,12 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static float GetAxis(string axis) => axis == "Mouse X" ? mouseX : axis == "Mouse Y" ? mouseY : 0;
 
+        /// <summary>Ends the frame: a button that was down or held goes up on the next one.</summary>
         internal static void Clear()
         {
             keysDown.Clear();
-            mouseDown = mouseHeld = mouseUp = false;
+            mouseUp = mouseDown || mouseHeld;
+            mouseDown = mouseHeld = false;
             mouseX = mouseY = 0;
             touches = new Touch[0];
         }
