@@ -48,11 +48,24 @@ public static class Program
                     finger = at;
                     break;
                 case "load": Engine.Open(rest); break;
+                case "promo":
+                    Save(a);
+                    var camera = GameObject.Find("Main Camera");
+                    if (camera) camera.transform.SendMessage("OnPromoSucess");
+                    break;
                 case "show": Show(rest); break;
                 default: Console.WriteLine("unknown command: " + line); break;
             }
         }
         catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+    }
+
+    /// <summary>Writes "KEY=VALUE" pairs into PlayerPrefs: whole numbers as ints, the rest as strings.</summary>
+    public static void Save(string[] pairs)
+    {
+        foreach (var pair in pairs.Select(p => p.Split('=', 2)))
+            if (int.TryParse(pair[1], out int number)) PlayerPrefs.SetInt(pair[0], number);
+            else PlayerPrefs.SetString(pair[0], pair[1]);
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

@@ -134,9 +134,10 @@ public static class Scenes
         menu._gunShopPageParent = Go("Gun Shop");
         Shop(unlocker, menu._missionPageParent, menu._gunShopPageParent, menu.LevelClicked);
         menu._missionSelctPage = Page("Mission Page", Button("GUN SHOP", null, .9f, .1f, menu.OnGunShopClick),
-            Button("BACK", null, .1f, .1f, menu.OnMissionBack));
-        menu._gunshopPage = Page("Gun Shop Page", Button("STORE", null, .3f, .1f, menu.OnStoreClick),
-            Button("SETTINGS", null, .5f, .1f, () => menu.OnSettingsClick(true)), Button("BACK", null, .1f, .1f, menu.OnGunSelectionBack));
+            Button("BACK", null, .1f, .1f, () => { menu.OnMissionBack(); unlocker.OnGunSelecctionPage1(); }));
+        menu._gunshopPage = Page("Gun Shop Page", Button("STORE", null, .3f, .1f, () => { menu.OnStoreClick(); unlocker.OnGunSelecctionPage1(); }),
+            Button("SETTINGS", null, .5f, .1f, () => { menu.OnSettingsClick(true); unlocker.OnGunSelecctionPage1(); }),
+            Button("BACK", null, .1f, .1f, menu.OnGunSelectionBack));
         menu._storePage = Page("Store Page", Button("HOME", null, .1f, .1f, menu.StoreHome));
         menu._tilt = Button("TILT", null, .5f, .5f, menu.ChangeTiltTexture);
         menu._setingsPage = Page("Settings Page", menu._tilt, Button("HOME", null, .1f, .1f, menu.OnSettingsHomeClick));
@@ -169,8 +170,7 @@ public static class Scenes
         {
             int gun = i;
             float x = .15f + .17f * (i % 5), y = .65f - .3f * (i / 5);
-            Button("BUY " + (i + 1), shop.transform, x, y, () => unlocker.PurchaseGun(gun));
-            unlocker._gunLocks[i] = Button("GUN LOCK " + (i + 1), shop.transform, x, y + .08f).gameObject;
+            unlocker._gunLocks[i] = Button("GUN LOCK " + (i + 1), shop.transform, x, y + .08f, () => unlocker.PurchaseGun(gun)).gameObject;
             unlocker._avialable[i] = Button("AVAILABLE " + (i + 1), shop.transform, x, y + .16f).gameObject;
             unlocker._equip[i] = Button("EQUIP " + (i + 1), shop.transform, x, y - .08f, () => unlocker.EquipGun(gun)).gameObject;
         }

@@ -81,7 +81,7 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
 
         StaticVariables.ThemeName = "Theme" + number;
 
-        // Mission page parent is toggled after 0.8 seconds, giving the page animation time to play
+        // Mission page parent is shown after 0.8 seconds, giving the page animation time to play
         // first.
         Invoke("After", 0.8f);
 
@@ -197,13 +197,11 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles rather than sets, so an unmatched extra call hides the mission page again.
+    /// Shows the mission page; a second call, such as a theme picked while it is shown, keeps it shown.
     /// </summary>
     void After()
     {
         if (!_missionPageParent.activeInHierarchy)
             _missionPageParent.SetActive(true);
-        else
-            _missionPageParent.SetActive(false);
     }
 }

@@ -24,9 +24,7 @@ static class Game
         foreach (var type in typeof(GameManager).Assembly.GetTypes())
             foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
                 f.SetValue(null, null);
-        foreach (var pair in save.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')))
-            if (int.TryParse(pair[1], out int number)) PlayerPrefs.SetInt(pair[0], number);
-            else PlayerPrefs.SetString(pair[0], pair[1]);
+        Program.Save(save.Split(' ', StringSplitOptions.RemoveEmptyEntries));
         Console.SetOut(output = new StringWriter());
         Engine.Open(scene);
     }

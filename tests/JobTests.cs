@@ -111,17 +111,22 @@ public class JobTests
     public void AGunBoughtAndEquippedSetsTheReloadOfShots()
     {
         Game.Start(save: "ScoreVal=3000");
-        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60", "press GUN SHOP", "frames 60");
+        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60");
+        Assert.Contains("[GET 500]", Game.Screen());
+        Game.Do("press BACK", "frames 40");
+        Assert.DoesNotContain("[GET 500]", Game.Screen());
+        Game.Do("press T 1", "frames 60", "press GUN SHOP", "frames 60");
         var screen = Game.Screen();
         Assert.Contains("[UNLOCK ALL GUNS]", screen);
         Assert.Contains("[GET 500]", screen);
-        Game.Do("press BUY 4");
+        Game.Do("press GUN LOCK 4");
         Assert.Equal(3000, StaticVariables._scoreVal);
-        Game.Do("press BUY 3");
+        Game.Do("press GUN LOCK 3");
         Assert.Equal(500, PlayerPrefs.GetInt("ScoreVal"));
         Assert.Equal("1_0_1_0_0_0_0_0_0_0", PlayerPrefs.GetString("UnlockedGuns"));
         screen = Game.Screen();
         Assert.Contains("[EQUIP 3]", screen);
+        Assert.DoesNotContain("[GUN LOCK 3]", screen);
         Assert.Contains("Score: 500", screen);
         Game.Do("press EQUIP 3");
         Assert.Equal(2, PlayerPrefs.GetInt("SelectedGunNumber"));
@@ -324,14 +329,14 @@ public class JobTests
         Game.WinLevelOne(save: "UnlockedLevels2=3");
         Game.Do("press N MISSION", "frames 100");
         var screen = Game.Screen();
-        Assert.Contains("[BUY 2]", screen);
+        Assert.Contains("[GUN LOCK 2]", screen);
         Assert.Contains("Score: 3000", screen);
         Game.Do("press BACK", "frames 60");
         screen = Game.Screen();
         Assert.Contains("[THEME 2]", screen);
         Assert.Contains("[LOCK 3]", screen);
         Assert.DoesNotContain("[LOCK 2]", screen);
-        Game.Do("press THEME 2");
+        Game.Do("press THEME 2", "frames 60");
         screen = Game.Screen();
         Assert.DoesNotContain("[LOCK 3]", screen);
         Assert.Contains("[LOCK 4]", screen);
@@ -371,15 +376,14 @@ public class JobTests
     public void ProgressSavedElsewhereShowsAtOnce()
     {
         Game.Start();
-        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60");
-        PlayerPrefs.SetInt("ScoreVal", 9000);
-        PlayerPrefs.SetString("UnlockedGuns", "1_1_0_0_0_0_0_0_0_0");
-        PlayerPrefs.SetInt("UnlockedLevels1", 5);
-        MainMenu._menu.OnPromoSucess();
+        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60", "press GUN SHOP", "frames 60",
+            "promo ScoreVal=9000 UnlockedGuns=1_1_0_0_0_0_0_0_0_0 UnlockedLevels1=5");
         var screen = Game.Screen();
         Assert.Contains("Score: 9000", screen);
+        Assert.Contains("[EQUIP 2]", screen);
+        Game.Do("press BACK", "frames 60");
+        screen = Game.Screen();
         Assert.DoesNotContain("[LOCK 5]", screen);
         Assert.Contains("[LOCK 6]", screen);
-        Assert.True(Game.One("EQUIP 2").activeSelf);
     }
 }

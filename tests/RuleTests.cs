@@ -8,10 +8,12 @@ public class RuleTests
     public void AGunCostingTheWholeScoreIsNotBoughtAndBoughtGunsReadBack()
     {
         Game.Start(save: "ScoreVal=2500");
-        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60", "press GUN SHOP", "frames 60", "press BUY 3");
+        Game.Do("frames 100", "press PLAY", "frames 40", "press T 1", "frames 60", "press GUN SHOP", "frames 60", "press GUN LOCK 3");
         Assert.Equal(2500, StaticVariables._scoreVal);
         Assert.Equal("1_0_0_0_0_0_0_0_0_0", PlayerPrefs.GetString("UnlockedGuns"));
-        Game.Do("press BUY 2", "load Menu", "frames 1");
+        Game.Do("press GUN LOCK 2", "press STORE", "frames 40");
+        Assert.DoesNotContain("[GET 500]", Game.Screen());
+        Game.Do("load Menu", "frames 1");
         Assert.Equal(new[] { 1, 1, 0, 0, 0, 0, 0, 0, 0, 0 }, MainMenu._menu._gunandLevels._unlockGuns);
         Assert.True(Game.One("EQUIP 2").activeSelf);
         Assert.False(Game.One("GUN LOCK 2").activeSelf);
