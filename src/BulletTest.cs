@@ -15,14 +15,14 @@ public class BulletTest : MonoBehaviour
     void Start()
     {
         _windVal.Add("500M", 0.04f);
-        _windVal.Add("1000M", 6);
-        _windVal.Add("1500M", 8);
+        _windVal.Add("1000M", 0.06f);
+        _windVal.Add("1500M", 0.08f);
         _windVal.Add("10Wind", 0.04f);
-        _windVal.Add("20Wind", 6);
-        _windVal.Add("30Wind", 8);
+        _windVal.Add("20Wind", 0.06f);
+        _windVal.Add("30Wind", 0.08f);
         _windVal.Add("-10Wind", -0.04f);
-        _windVal.Add("-20Wind", -6);
-        _windVal.Add("-30Wind", -8);
+        _windVal.Add("-20Wind", -0.06f);
+        _windVal.Add("-30Wind", -0.08f);
 
 
         // forX fills y and forY fills x. These keys end in "Wind", not "W". An unknown key leaves

@@ -42,6 +42,9 @@ public class CameraController : MonoBehaviour
         // Inspector rotationX sets the yaw and -rotationY sets the pitch at start.
         Vector3 v = new Vector3(-rotationY + extraXVal, rotationX + extraYVal, 0);
         transform.localEulerAngles = v;
+        // The mouse accumulators and the eased aim start from that rotation.
+        tempRotationX = FinalRotWithLerp.x = rotationX;
+        tempRotationY = FinalRotWithLerp.y = rotationY;
         _targetFieldOfView = 40;
         speed = 20;
         _targetCamera = GetComponent<Camera>();

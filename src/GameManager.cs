@@ -414,11 +414,12 @@ public class GameManager : MonoBehaviour {
 		if(StaticVariables._levelNumber==15)	
 		GameObject.Find("N MISSION").GetComponent<GUITexture>().enabled = false;
 		
-		//show level complete screen and close level fail screen
-		Lcobj.gameObject.SetActive(true);
-		// The complete screen is shown before the status check. If the status turned to fail
-		// during the 3s wait, only unlocking and scoring are skipped.
-		LFObj.gameObject.SetActive(false);
+		//show level complete screen and close level fail screen, unless a wrong kill during the
+		//3s wait failed the level
+		if(_status!=GameStatus.fail) {
+			Lcobj.gameObject.SetActive(true);
+			LFObj.gameObject.SetActive(false);
+		}
 			
 		//if level complete then go to inside if
 		if(_status!= GameStatus.fail) {

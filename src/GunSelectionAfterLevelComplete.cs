@@ -143,6 +143,7 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
     public void OnGunSelectionBack()
     {
         StaticVariables.mGamePage = eGamePage.Game_LevelSelect;
+        CancelInvoke("After1");
         _gunShopPageParent.SetActive(false);
         _gunshopPage.ReverseAll();
 
@@ -175,6 +176,7 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
     public void OnGunShopClick()
     {
         StaticVariables.mGamePage = eGamePage.Game_GunSelect;
+        CancelInvoke("After");
 
         _gunshopPage.CallAllAnims();
 

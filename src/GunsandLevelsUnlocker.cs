@@ -100,7 +100,7 @@ public class GunsandLevelsUnlocker : MonoBehaviour
     public void GetGuns()
     {
         FetchFromPrefs();
-        if (StaticVariables._unlockedGuns != null)
+        if (!string.IsNullOrEmpty(StaticVariables._unlockedGuns))
         {
             string[] _codes = StaticVariables._unlockedGuns.Split('_');
             // More than ten saved codes would overrun _unlockGuns, and a non-number code makes

@@ -171,6 +171,7 @@ public class MainMenu : MonoBehaviour
     public void OnMissionBack()
     {
         StaticVariables.mGamePage = eGamePage.ThemeSelection;
+        CancelInvoke("After");
         _missionPageParent.SetActive(false);
         _missionSelctPage.ReverseAll();
 
@@ -220,6 +221,7 @@ public class MainMenu : MonoBehaviour
     public void OnGunSelectionBack()
     {
         StaticVariables.mGamePage = eGamePage.LevelSelection;
+        CancelInvoke("After1");
         _gunShopPageParent.SetActive(false);
         if (_gunandLevels.unlockSideDownGun.gameObject.activeInHierarchy)
             _gunandLevels.unlockSideDownGun.Reverse();
@@ -275,6 +277,7 @@ public class MainMenu : MonoBehaviour
     public void OnGunShopClick()
     {
         StaticVariables.mGamePage = eGamePage.GunSelection;
+        CancelInvoke("After");
         _gunshopPage.CallAllAnims();
 
         _missionPageParent.SetActive(false);
@@ -305,6 +308,7 @@ public class MainMenu : MonoBehaviour
 
     public void OnMissionsBack()
     {
+        CancelInvoke("After");
         _missionSelctPage.ReverseAll();
         _missionPageParent.SetActive(false);
 

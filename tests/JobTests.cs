@@ -26,6 +26,10 @@ public class JobTests
         Assert.Equal("1_0_0_0_0_0_0_0_0_0", PlayerPrefs.GetString("UnlockedGuns"));
         Assert.All(new[] { 1, 2, 3 }, theme => Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevels" + theme)));
 
+        Game.Start("GunSelectAfterLevelComplete");
+        Game.Do("frames 60");
+        Assert.DoesNotContain("[EQUIP 2]", Game.Screen());
+
         Game.Start(save: "ScoreVal=5000 SelectedGunNumber=4");
         Game.Do("frames 100");
         Assert.Contains("Score: 5000", Game.Screen());

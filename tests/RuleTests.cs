@@ -50,7 +50,9 @@ public class RuleTests
         Game.Do("press START", "mouse -4.36 0", "frames 150", "key F", "frames 1", "mouse 4.36 0", "frames 150", "key F",
             "frames 66", "key F", "frames 200");
         Assert.True(Game.Dead(Game.One("Talker")), "the talker runs from the last target into the line of fire");
-        Assert.Contains("[RETRY]", Game.Screen());
+        var screen = Game.Screen();
+        Assert.Contains("[RETRY]", screen);
+        Assert.DoesNotContain("[MISSION COMPLETE]", screen);
         Assert.Equal(GameManager.GameStatus.fail, GameManager._manager._status);
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevels1"));
         Assert.Equal(0, PlayerPrefs.GetInt("ScoreVal"));
