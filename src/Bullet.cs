@@ -114,7 +114,7 @@ public class Bullet : MonoBehaviour
             shootReady = false;
             // Adds 4 degrees of FOV as a kick. CameraController.SetFieldOfView eases it back to
             // the target.
-            Camera.main.fieldOfView = Camera.main.fieldOfView + 4f * 1;
+            Camera.main.fieldOfView = Camera.main.fieldOfView + 4f;
             Invoke("AfterShoot", bulletReloadTime);
 
             // The tag string must match the scene tag exactly.

@@ -40,8 +40,7 @@ public class CameraController : MonoBehaviour
 	void Start () 
     {
         // Inspector rotationX sets the yaw and -rotationY sets the pitch at start.
-        Vector3 v = new Vector3(-rotationY + extraXVal, rotationX + extraYVal, 0);
-        transform.localEulerAngles = v;
+        transform.localEulerAngles = new Vector3(-rotationY + extraXVal, rotationX + extraYVal, 0);
         // The mouse accumulators and the eased aim start from that rotation.
         tempRotationX = FinalRotWithLerp.x = rotationX;
         tempRotationY = FinalRotWithLerp.y = rotationY;
@@ -140,8 +139,7 @@ public class CameraController : MonoBehaviour
         // Tilt on mobile uses the raw rotation, with no smoothing or sway.
         if (!GameManager._manager.acclometer || !GameManager._manager.forMobile)
         {
-            Vector3 v = new Vector3(-FinalRotWithLerp.y + extraXVal, FinalRotWithLerp.x + extraYVal, 0);
-            transform.localEulerAngles = v;
+            transform.localEulerAngles = new Vector3(-FinalRotWithLerp.y + extraXVal, FinalRotWithLerp.x + extraYVal, 0);
         }
         else 
         {

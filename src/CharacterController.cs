@@ -267,8 +267,6 @@ public class CharacterController : MonoBehaviour
                 // Any living character within 15 units runs, whatever its direction.
                 if (dist < 15f)
                 {
-                    Vector3 hitDirection = transform.position - _char.transform.position;
-                    float dotPrdct = Vector3.Dot(hitDirection, transform.forward);
                     _char.ScareAndRun();
 
                 }

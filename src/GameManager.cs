@@ -216,8 +216,8 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		
 		// close LC and LF screens
-		Lcobj.gameObject.SetActive(false);
-		LFObj.gameObject.SetActive(false);
+		Lcobj.SetActive(false);
+		LFObj.SetActive(false);
 		
 		//play area sound
 		SoundManager._soundManager.OnPlayArea();
@@ -293,11 +293,11 @@ public class GameManager : MonoBehaviour {
 	public void SetPlayArea(bool on) 
 	{
 		//make all plane area invisible or visible depends on bool
-		_scope.GetComponent<GUITexture>().enabled=on;
+		_scope.enabled=on;
 		// The pause screen is always the opposite of the controls: on hides it, off shows it.
-		_pause.GetComponent<GUITexture>().enabled=on;
-		_zoomBtn.GetComponent<GUITexture>().enabled=on;
-		_shootBtn.GetComponent<GUITexture>().enabled=on;
+		_pause.enabled=on;
+		_zoomBtn.enabled=on;
+		_shootBtn.enabled=on;
 		
 		//if visible
 		if(on) 
@@ -306,9 +306,9 @@ public class GameManager : MonoBehaviour {
 			_pauseScreen.SetActive(false);
 			// A null wind or distance leaves the old text, while an empty string clears it.
 			if(StaticVariables._wind!=null)
-			_wind.text = StaticVariables._wind.ToString(); 
+			_wind.text = StaticVariables._wind; 
 			if(StaticVariables._dis!=null)
-			_dis.text = StaticVariables._dis.ToString(); 
+			_dis.text = StaticVariables._dis; 
 		}
 		else
 		{		
@@ -396,7 +396,7 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		//remove character for character list
-		_characters.Remove(_obj.GetComponent("CharacterController") as CharacterController) ; 
+		_characters.Remove(_obj.GetComponent<CharacterController>()) ; 
 	}
 	
 	/// <summary>
@@ -417,8 +417,8 @@ public class GameManager : MonoBehaviour {
 		//show level complete screen and close level fail screen, unless a wrong kill during the
 		//3s wait failed the level
 		if(_status!=GameStatus.fail) {
-			Lcobj.gameObject.SetActive(true);
-			LFObj.gameObject.SetActive(false);
+			Lcobj.SetActive(true);
+			LFObj.SetActive(false);
 		}
 			
 		//if level complete then go to inside if
@@ -496,7 +496,7 @@ public class GameManager : MonoBehaviour {
 	public void LevelFail() {
 		
 		//show level fail screen
-		LFObj.gameObject.SetActive(true);
+		LFObj.SetActive(true);
 		
 			
 		// Without a wrong kill, the fail came from elsewhere, so a generic reason is shown.
@@ -550,10 +550,10 @@ public class GameManager : MonoBehaviour {
 	void TotalPlayArea() {
 		
 		//hide play area
-		_zoomBtn.GetComponent<GUITexture>().enabled=false;
-		_shootBtn.GetComponent<GUITexture>().enabled=false;
-		_scope.GetComponent<GUITexture>().enabled=false;
-		_pause.GetComponent<GUITexture>().enabled=false;
+		_zoomBtn.enabled=false;
+		_shootBtn.enabled=false;
+		_scope.enabled=false;
+		_pause.enabled=false;
 		
 		//make wind and distance info empty
 		_wind.text = string.Empty;
@@ -563,10 +563,10 @@ public class GameManager : MonoBehaviour {
 	public void TotalPlayAreaOn() {
 		
 		//make play area visible
-		_zoomBtn.GetComponent<GUITexture>().enabled=true;
-		_shootBtn.GetComponent<GUITexture>().enabled=true;
-		_scope.GetComponent<GUITexture>().enabled=true;
-		_pause.GetComponent<GUITexture>().enabled=true;
+		_zoomBtn.enabled=true;
+		_shootBtn.enabled=true;
+		_scope.enabled=true;
+		_pause.enabled=true;
 		
 		//make disance and windspeed info visible if its there
 		if(StaticVariables._wind==string.Empty&&StaticVariables._dis==string.Empty) {
@@ -575,9 +575,9 @@ public class GameManager : MonoBehaviour {
 			_scope.texture = _primaryScope;
 		}else
 		if(StaticVariables._wind!=null && StaticVariables._dis!=null) {
-			Debug.Log("wind" + StaticVariables._wind.ToString());
-			_wind.text = StaticVariables._wind.ToString(); 
-			_dis.text = StaticVariables._dis.ToString(); 
+			Debug.Log("wind" + StaticVariables._wind);
+			_wind.text = StaticVariables._wind; 
+			_dis.text = StaticVariables._dis; 
 			_scope.texture = _secondaryScope;
 		}
 	}

@@ -148,13 +148,13 @@ public class GunsandLevelsUnlocker : MonoBehaviour
             if (_unlockGuns[i] == 0)
             {
                 _avialable[i].GetComponent<GUITexture>().enabled = false;
-                _equip[i].gameObject.SetActive(false);
+                _equip[i].SetActive(false);
             }
             else
             {
                 _avialable[i].GetComponent<GUITexture>().enabled = true;
-                _gunLocks[i].gameObject.SetActive(false);
-                _equip[i].gameObject.SetActive(true);
+                _gunLocks[i].SetActive(false);
+                _equip[i].SetActive(true);
             }
         }
         // Updates whichever menu is present; the main menu takes precedence.
@@ -182,28 +182,28 @@ public class GunsandLevelsUnlocker : MonoBehaviour
         // current theme are cleared.
         for (int i = 0; i < 15; i++)
         {
-            _levelLocks[i].gameObject.SetActive(true);
+            _levelLocks[i].SetActive(true);
         }
 
         if (StaticVariables.ThemeName == "Theme1")
         {
             for (int i = 0; i < StaticVariables._unlockedLevels1; i++)
             {
-                _levelLocks[i].gameObject.SetActive(false);
+                _levelLocks[i].SetActive(false);
             }
         }
         if (StaticVariables.ThemeName == "Theme2")
         {
             for (int i = 0; i < StaticVariables._unlockedLevels2; i++)
             {
-                _levelLocks[i].gameObject.SetActive(false);
+                _levelLocks[i].SetActive(false);
             }
         }
         if (StaticVariables.ThemeName == "Theme3")
         {
             for (int i = 0; i < StaticVariables._unlockedLevels3; i++)
             {
-                _levelLocks[i].gameObject.SetActive(false);
+                _levelLocks[i].SetActive(false);
             }
 
         }

@@ -64,7 +64,6 @@ public class LoadingGame : MonoBehaviour {
         // switch happens.
         if ( FillAMount >= 1 )
         {
-            levelname = levelname;
             Application.LoadLevel ( levelname );
         }
 

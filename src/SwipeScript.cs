@@ -26,8 +26,6 @@ public class SwipeScript : MonoBehaviour {
 
         if (StaticVariables.forMobile)
         {
-            Touch[] myTouches = Input.touches;
-
             // Every moving finger adds its delta, so two fingers scroll twice as fast.
             for (int i = 0 ; i < Input.touchCount ; i++)
             {
@@ -39,7 +37,7 @@ public class SwipeScript : MonoBehaviour {
                 //Move finger by finger
                 if (Input.GetTouch(i).phase == TouchPhase.Moved)
                 {
-                    _targetVal.y += Input.GetTouch(i).deltaPosition.y * Time.deltaTime * 1;
+                    _targetVal.y += Input.GetTouch(i).deltaPosition.y * Time.deltaTime;
                     
                 }
                 //Detects when a touch is Canceled.
@@ -59,7 +57,7 @@ public class SwipeScript : MonoBehaviour {
             }
             if ( Input.GetMouseButton ( 0 ) )
             {
-                _targetVal.y += Input.GetAxis ( "Mouse Y" ) * Time.deltaTime * 1;
+                _targetVal.y += Input.GetAxis ( "Mouse Y" ) * Time.deltaTime;
               
             }
             if ( Input.GetMouseButtonUp ( 0 ) )
