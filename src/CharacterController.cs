@@ -31,10 +31,10 @@ public class CharacterController : MonoBehaviour
         }
         if (_characterPrefab!=null)
         {
-            GameObject gameObject = Object.Instantiate(_characterPrefab) as GameObject;
-            gameObject.transform.parent = this.transform;
-            gameObject.transform.localPosition = Vector3.zero;
-            gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
+            GameObject model = Object.Instantiate(_characterPrefab) as GameObject;
+            model.transform.parent = this.transform;
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localRotation = Quaternion.Euler(Vector3.zero);
             
         }        
         _animator = transform.GetComponentInChildren<Animator>();

@@ -33,8 +33,8 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
     public ButtonAnims unlockAllGUnsSidePopUp;
     public ButtonAnims unlockAllLevelsSidePopUp;
 
-    static int levelLoadedNumber = 0;
-    static int levelLoadedNumber1 = 0;
+    static int gunsPopUpCount = 0;
+    static int levelsPopUpCount = 0;
 
     void OnEnable()
     {
@@ -110,11 +110,11 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
         {
             // Static counter: the unlock-all offer animates only on every third call, and the
             // count survives scene reloads.
-            if (levelLoadedNumber < 2)
-                levelLoadedNumber++;
+            if (gunsPopUpCount < 2)
+                gunsPopUpCount++;
             else
             {
-                levelLoadedNumber = 0;
+                gunsPopUpCount = 0;
                 unlockAllGUnsSidePopUp.CallAllAnims();
             }
         }
@@ -130,11 +130,11 @@ public class GunSelectionAfterLevelComplete : MonoBehaviour
         }
         else
         {
-            if (levelLoadedNumber1 < 2)
-                levelLoadedNumber1++;
+            if (levelsPopUpCount < 2)
+                levelsPopUpCount++;
             else
             {
-                levelLoadedNumber1 = 0;
+                levelsPopUpCount = 0;
                 unlockAllLevelsSidePopUp.CallAllAnims();
             }
         }
