@@ -34,7 +34,7 @@ public class CharacterController : MonoBehaviour
             GameObject model = Object.Instantiate(_characterPrefab) as GameObject;
             model.transform.parent = this.transform;
             model.transform.localPosition = Vector3.zero;
-            model.transform.localRotation = Quaternion.Euler(Vector3.zero);
+            model.transform.localRotation = Quaternion.identity;
             
         }        
         _animator = transform.GetComponentInChildren<Animator>();

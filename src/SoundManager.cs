@@ -71,14 +71,14 @@ public class SoundManager : MonoBehaviour {
     {
 		// Spawns the effect from Resources; the prefab must sit in a Resources folder under that
 		// name.
-		Instantiate(Resources.Load("ShootSound"), new Vector3(0,0,0),Quaternion.identity);
+		Instantiate(Resources.Load("ShootSound"), Vector3.zero,Quaternion.identity);
         // The reload sound plays one second after each shot.
         Invoke("OnReload", 1);
         Debug.Log("Shoot");
     }
     public void OnReload()
     {
-		Instantiate(Resources.Load("ReloadSound"), new Vector3(0,0,0),Quaternion.identity);
+		Instantiate(Resources.Load("ReloadSound"), Vector3.zero,Quaternion.identity);
     }
     public void CharacterFall()
     {
